@@ -48,10 +48,9 @@ public class SpawnManager {
 		mEnableScream = bool.Parse(reader.ReadLine());
 		mMinPlayerSpawnLife = int.Parse(reader.ReadLine());
 
-		// These arrays always hold two entries, whatever getMaxPlayerCount returns, and all start
-		// at the initial life and weapon slot 0.
-		mPlayerLife = new int[2];
-		mPlayerUsedWeapon = new int[2];
+		// One entry per player, all starting at the initial life and weapon slot 0.
+		mPlayerLife = new int[playerCount];
+		mPlayerUsedWeapon = new int[playerCount];
 		for (int i = mPlayerLife.Length - 1; i >= 0; --i) {
 			mPlayerLife[i] = mInitialPlayerLife;
 			mPlayerUsedWeapon[i] = 0;
@@ -283,7 +282,7 @@ public class SpawnManager {
 		// Set values.
 		player.setEnterAnimation (animation, keyAnimation);
 		player.setFacingSide (side);
-		player.setWeapons (ItemsManager.getInstance().getEquipedWeaponPrefabs(playerIndex));
+		player.setWeapons (getWeaponPrefabs(playerIndex));
 		player.setUsedWeaponSlot (usedWeaponSlot);
 		// Start life is always the configured initial life. Current life is raised to at least the
 		// min spawn life, so saved life 1 with a min of 3 spawns at 3.

@@ -34,9 +34,9 @@ public class StoreEquipItem : MonoBehaviour {
 
     public void showSelection(bool immediate = false) {
         iTween.Stop(gameObject);
-        // Immediate only stores the alpha; the highlight sprite picks it up on the next setAlpha.
+        // Immediate shows the highlight at once, as StoreItem does.
         if (immediate) {
-            mHighlightAlpha = 1f;
+            setHighlightAlpha(1f);
         } else {
             // Speed-based, so duration scales with distance. Starting from the current alpha lets
             // a reversed fade continue smoothly.
@@ -49,7 +49,7 @@ public class StoreEquipItem : MonoBehaviour {
     public void hideSelection(bool immediate = false) {
         iTween.Stop(gameObject);
         if (immediate) {
-            mHighlightAlpha = 0f;
+            setHighlightAlpha(0f);
         } else {
             iTween.ValueTo(gameObject, iTween.Hash("speed", FadeOutSpeed, "from", _highlight.color.a, "to", 0f,
                 "onupdate", "setHighlightAlpha", "easetype", iTween.EaseType.easeInSine, "ignoretimescale", true));            
