@@ -55,13 +55,7 @@ public static class Prefabs {
             display.transform.localScale = new Vector3(1f - 0.5f * i, 1f - 0.5f * i, 1f);
             hud._weapons[i] = display.AddComponent<WeaponDisplay>();
         }
-        GameObject bar = child(hud._playerHud, "HealthBar");
-        hud._healthBar = bar.AddComponent<ProgressBar>();
-        hud._healthBar._speed = 1f;
-        hud._healthBar._sprite = child(bar, "Sprite").AddComponent<tk2dSlicedSprite>();
-        GameObject texture = child(bar, "Texture");
-        texture.AddComponent<MeshFilter>();
-        hud._healthBar._scalableTexture = texture.AddComponent<ScalableTexture>();
+        hud._healthBar = progressBar(hud._playerHud);
         hud._screamFull = child(hud._playerHud, "ScreamFull").AddComponent<tk2dClippedSprite>();
         hud._screamEmpty = child(hud._playerHud, "ScreamEmpty").AddComponent<tk2dSprite>();
         hud._screamParticlesFull = child(hud._playerHud, "ScreamParticles").AddComponent<ParticleSystem>();
@@ -69,6 +63,18 @@ public static class Prefabs {
         hud._faceSprite = child(hud._playerHud, "Face").AddComponent<tk2dSprite>();
         hud._faceSprite.SetSprite("face_x");
         hud._ownershipBadge = child(hud._playerHud, "Badge").AddComponent<tk2dSprite>();
+    }
+
+    // A bar drawn by its sliced sprite until its Start hands it to the scalable texture.
+    public static ProgressBar progressBar(GameObject parent) {
+        GameObject bar = child(parent, "HealthBar");
+        ProgressBar progressBar = bar.AddComponent<ProgressBar>();
+        progressBar._speed = 1f;
+        progressBar._sprite = child(bar, "Sprite").AddComponent<tk2dSlicedSprite>();
+        GameObject texture = child(bar, "Texture");
+        texture.AddComponent<MeshFilter>();
+        progressBar._scalableTexture = texture.AddComponent<ScalableTexture>();
+        return progressBar;
     }
 
     public static void addLevels() {
