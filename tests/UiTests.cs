@@ -148,6 +148,7 @@ public class UiTests : GameTest {
         template._sprite = part<tk2dSprite>(prefab);
         template._sprite.SetSprite("slot_blank");
         template._highlight = part<tk2dSprite>(prefab);
+        template._highlight.color = new Color(1f, 1f, 1f, 0f);
         StoreEquipItem slot = ((GameObject)Object.Instantiate(prefab)).GetComponent<StoreEquipItem>();
         slot.showSelection(true);
         Assert.Equal(1f, slot._highlight.color.a);
