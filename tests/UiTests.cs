@@ -92,13 +92,17 @@ public class UiTests : GameTest {
         SelectionController controller = menu(a, b, bar);
         int clicks = 0;
         a.GetComponent<tk2dUIItem>().OnClick += () => clicks++;
+        a._itemDown = b;
         controller.setInputBlocked(true);
         Host.setButton("MenuYes_2", true);
-        Host.step(Frame);
+        Host.setAxis("Move_Vertical", -1f);
+        Host.step(0.25f);
         Assert.Equal(0, clicks);
+        Assert.True(a.selected && !b.selected);
         b.GetComponent<tk2dUIItem>().SimulateHover();
         Assert.True(b.selected && !a.selected);
         a.GetComponent<tk2dUIItem>().SimulateHover();
+        Host.setAxis("Move_Vertical", 0f);
         controller.setInputBlocked(false);
         Host.step(Frame);
         Assert.Equal(1, clicks);
