@@ -35,13 +35,13 @@ public class PlayerManager {
 	//--------------------------------------------------------------
 	// The main player is the one with the lowest index present.
 	public PlayerController getMainPlayer() {
-		for (int i = 0; i < getMaxPlayerCount(); ++i) {
-			PlayerController player = getPlayerAtIndex(i);
-			if (player != null) {
-				return player;
+		PlayerController main = null;
+		foreach (PlayerController player in Object.FindObjectsOfType<PlayerController>()) {
+			if (main == null || player.getPlayerIndex() < main.getPlayerIndex()) {
+				main = player;
 			}
-		} //for i
-		return null;
+		} //foreach player
+		return main;
 	}
 
 	//--------------------------------------------------------------
