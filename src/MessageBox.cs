@@ -185,7 +185,7 @@ public class MessageBox : MonoBehaviour {
             ));
 
 
-        // The back action closes the box with no callback. OnDestroy removes this handler.
+        // The back action closes the box with no callback. leave and OnDestroy remove this handler.
         BackManager.AddTarget(OnBackPressed);
 
         //// Audio Effect
@@ -256,11 +256,13 @@ public class MessageBox : MonoBehaviour {
     void leave() {
         // Disable buttons
         tk2dUIItem[] itens = GetComponentsInChildren<tk2dUIItem>();
-        // Disabling the items stops a second click from starting another leave during the
-        // animation.
+        // Disabling the items, the key polling in Update and the back handler stops a second
+        // press from starting another leave during the animation.
         foreach (tk2dUIItem item in itens) {
             item.enabled = false;
         }
+        enabled = false;
+        BackManager.RemoveTarget(OnBackPressed);
 
         // Stop action previous
         iTween.StopByName(gameObject, mActionName);

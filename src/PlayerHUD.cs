@@ -108,7 +108,9 @@ public class PlayerHud : MonoBehaviour {
 
     void OnDestroy() {
         if (mPlayer != null) {
+            mPlayer.OnWeaponsChanged -= onPlayerWeaponsChanged;
             mPlayer.OnRemoved -= onPlayerRemoved;
+            mPlayer.onPlayerOwnershipObjectCaught -= onOwnershipObjectCaught;
         }
     }
 

@@ -30,7 +30,7 @@ public class ScreenFlash : MonoBehaviour {
         mFadeObject = fadeObject.GetComponent<ColorMesh>();
         mFadeObject._color = color;
         mFadeObject.updateColors();
-        iTween.ValueTo(gameObject, iTween.Hash("time", FadeInTime, "from", 0f, "to", 1f, "onupdate", "setAlpha",
+        iTween.ValueTo(gameObject, iTween.Hash("time", FadeInTime, "from", 0f, "to", FlashColor.a, "onupdate", "setAlpha",
             "easetype", iTween.EaseType.easeInSine, "oncomplete", "onFadeIn", "onCompleteTarget", gameObject));
     }
 
@@ -46,7 +46,7 @@ public class ScreenFlash : MonoBehaviour {
             OnFlashCovering();
         }
         // Set fade out
-        iTween.ValueTo(gameObject, iTween.Hash("delay", ShowTime, "time", FadeOutTime, "from", 1f, "to", 0f, "onupdate", "setAlpha",
+        iTween.ValueTo(gameObject, iTween.Hash("delay", ShowTime, "time", FadeOutTime, "from", FlashColor.a, "to", 0f, "onupdate", "setAlpha",
             "easetype", iTween.EaseType.easeOutSine, "oncomplete", "onFadeOut", "onCompleteTarget", gameObject));
     }
 

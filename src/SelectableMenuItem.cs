@@ -14,7 +14,7 @@ public class SelectableMenuItem : MonoBehaviour {
     public float SelectedScale = 1f;
     public float UnselectedScale = 0.7f;
     public float SelectTime = 0.125f;
-    public Color SelectedColor = new Color(220f, 25f, 0f);
+    public Color SelectedColor = new Color(220f / 255f, 25f / 255f, 0f);
     public Color UnselectedColor = Color.white;
 
     public GameObject _selectedGameObject;

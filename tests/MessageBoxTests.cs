@@ -4,10 +4,10 @@ using Xunit;
 public class MessageBoxTests : GameTest {
     int mPressed = -1;
 
-    MessageBox show(int buttonType) {
+    MessageBox show(int buttonType, int yesType = -1) {
         Prefabs.addCameras();
         MessageBox box = MessageBox.Create("Quit?");
-        box.AddButton("Yes", () => mPressed = 0);
+        box.AddButton("Yes", () => mPressed = 0, yesType);
         box.AddButton("No, stay here", () => mPressed = 1, buttonType);
         box.Show();
         Host.steps(40, Frame);
@@ -42,8 +42,12 @@ public class MessageBoxTests : GameTest {
 
     [Fact]
     public void anyPlayersMappedInputPressesTheButton() {
-        MessageBox box = show((int)ButtonType.MenuYes);
+        MessageBox box = show((int)ButtonType.MenuYes, (int)ButtonType.Logout);
         Host.setButton("MenuYes_3", true);
+        Host.step(Frame);
+        // Another press or back during the leave animation keeps the first choice.
+        Host.setButton("Logout_0", true);
+        Host.setKey(KeyCode.Escape, true);
         Host.steps(20, Frame);
         Assert.Equal(1, mPressed);
     }

@@ -62,11 +62,13 @@ public class UiTests : GameTest {
         c._itemDown = a;
         a._itemRight = b;
         c._itemRight = b;
+        a._sprites = new tk2dBaseSprite[] { a.gameObject.AddComponent<tk2dSprite>() };
         menu(a, b, c);
         Host.setAxis("Move_Vertical", -0.29f);
         Host.setAxis("Move_Horizontal", 0.29f);
         Host.steps(20, Frame);
         Assert.True(a.selected);
+        Assert.Equal(new Color(220f / 255f, 25f / 255f, 0f), a._sprites[0].color);
         // Diagonal: vertical wins.
         Host.setAxis("Move_Vertical", -1f);
         Host.setAxis("Move_Horizontal", 1f);
@@ -160,6 +162,9 @@ public class UiTests : GameTest {
         Assert.Equal(0.4f, slot._highlight.color.a);
         slot.setAlpha(1f);
         Assert.Equal(1f, slot._highlight.color.a);
+        slot.hideSelection(true);
+        Assert.Equal(0f, slot._highlight.color.a);
+        slot.showSelection(true);
         slot.hideSelection();
         Host.steps(20, Frame);
         Assert.Equal(0f, slot._highlight.color.a);
